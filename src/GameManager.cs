@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 
-public enum enSFX{ SPARK, SAND, RED, PLACE, MENU, GREEN, BACK}
+public enum enSFX{ SPARK, SAND, RED, PLACE, MENU, GREEN, BACK, SWORD}
 
 public class GameManager : MonoBehaviour {	
 

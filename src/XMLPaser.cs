@@ -132,7 +132,7 @@ public class UnBMXmlParser : MonoBehaviour
 									float.TryParse(valueList[13].ToString(), out retObject.AutoFireInterval);
 									float.TryParse(valueList[14].ToString(), out retObject.Dartspeed);
 									bool.TryParse(valueList[15].ToString(), out isclock);
-									retObject.Rotation.mode = (isclock==true) ? ROTMODE.CLOCK : ROTMODE.ANTICLOCK; 
+									retObject.Rotation.mode = (isclock==true) ? ROTMODE.CLOCK : ROTMODE.ANTI; 
 									float.TryParse(valueList[16].ToString(), out retObject.Rotation.speed);
 									bool pend; float startAngle; float endAngle;
 									bool.TryParse(valueList[17].ToString(), out pend);
@@ -208,6 +208,8 @@ public class levelParam
 		
 	}
 }
+
+public enum ROTMODE { CLOCK, ANTI }
 
 public class clsRotation 
 {
