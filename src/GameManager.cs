@@ -84,7 +84,7 @@ public class GameManager : MonoBehaviour {
 		lbEnableTimer = false;
 		lfTimer = 0.0f;
 
-		isNoAds = PlayerPrefs.GetInt("NoAds");
+		isNoAds = PlayerPrefs.GetInt("Ads");
 
 	}
 
@@ -193,14 +193,13 @@ public class GameManager : MonoBehaviour {
 		PM.paramA = LM.parameters.a;
 		PM.paramB = LM.parameters.b;
 
-		// resetParams runs before copyRotationParams, so the reset speed comes from the params the
-		// disk already holds.
-		DISK.SendMessage("resetParams");
+		// copyRotationParams runs first, so the reset speed is the new level's.
 		DISK.SendMessage("copyRotationParams", LM.getRotationParams());
+		DISK.SendMessage("resetParams");
 
 
-		Dummy.SendMessage("resetParams");
 		Dummy.SendMessage("copyRotationParams", LM.getRotationParams());
+		Dummy.SendMessage("resetParams");
 
 		lfTimer = LM.parameters.TimeToFinish;
 		lbEnableTimer = LM.parameters.Timermode;

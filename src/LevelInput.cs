@@ -40,9 +40,8 @@ public class LevelInput : MonoBehaviour {
 				if(levelno < 1 || levelno > MaxLevel)
 				{
 					tfText = MaxLevel.ToString();
-					// Out-of-range input shows MaxLevel in the label, and levelno becomes MaxLevel
-					// + 1.
-					levelno = MaxLevel + 1;
+					// Out-of-range input shows MaxLevel in the label and plays it.
+					levelno = MaxLevel;
 				}
 
 				txtLevel.guiText.text = tfText;

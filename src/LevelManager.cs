@@ -70,15 +70,15 @@ public class LevelManager : MonoBehaviour
 		if (isIncrement)
 		{
 			level = level + argLevel;
-			// The best level is saved before the wrap above 1000, so 1001 can be stored.
+			// The wrap above 1000 comes before the best level is saved, so 1001 is never stored.
+			if (level > 1000)
+			{
+				level = 1;
+			}
 			if (level > maxLevel)
 			{
 				maxLevel = level;
 				PlayerPrefs.SetInt(key, maxLevel);
-			}
-			if (level > 1000)
-			{
-				level = 1;
 			}
 			// Parameters reload only when moving forward; a zero or negative step keeps the
 			// current ones.

@@ -233,12 +233,10 @@ public class SwordManager : MonoBehaviour
 		if(refEventmanager.gamestate == GameState.FAIL)
 			return;
 		
-		// When the 16 sparks are used up, this call places nothing and only wraps the counter; the
-		// next call reuses slot 0.
+		// When the 16 sparks are used up, the counter wraps and slot 0 is reused.
 		if(Sindex  > (arrSpark.Length -1))
 		{
 			Sindex = 0;
-			return;
 		}
 		
 		GameObject obj = arrSpark[(int)Sindex];

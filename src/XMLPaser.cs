@@ -47,6 +47,7 @@ public class UnBMXmlParser : MonoBehaviour
 	public levelParam ParsingXML(int row)
 	{
 		filename = "LevelInformation";
+		mRowCount = 0;
 		string newcontent = xmlFile.text;
 		
 		string tag = null;
