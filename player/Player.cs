@@ -23,8 +23,16 @@ public static class Player
 		string line;
 		while (!quit && (line = Console.ReadLine()) != null)
 		{
-			if (line.Trim() != "")
-				Console.WriteLine(Do(line));
+			// As Unity logs a script's exception and goes on, so does the player, and on a mistyped command.
+			try
+			{
+				if (line.Trim() != "")
+					Console.WriteLine(Do(line));
+			}
+			catch (Exception e)
+			{
+				Console.WriteLine(e.Message);
+			}
 		}
 	}
 
