@@ -38,12 +38,11 @@ namespace UnityEngine
 		public void PlayOneShot(AudioClip sound) { Console.WriteLine("sound " + sound.name); }
 	}
 
+	// Nothing is drawn: playing the particles shows nothing.
 	public class ParticleSystem : Component
 	{
-		public bool isPlaying;
-
-		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
+		public void Play() { }
+		public void Stop() { }
 	}
 
 	public class TextAsset : Object
