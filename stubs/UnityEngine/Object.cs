@@ -114,7 +114,6 @@ namespace UnityEngine
 		public GameObject gameObject { get { return this; } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public GUIText guiText { get { return GetComponent<GUIText>(); } }
-		public bool activeSelf { get { return active; } }
 		public bool activeInHierarchy { get { return active && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 
 		public static GameObject Find(string name)
@@ -200,7 +199,6 @@ namespace UnityEngine
 		public GameObject gameObject { get { return owner; } }
 		public Transform transform { get { return owner.transform; } }
 		public override string name { get { return owner.name; } set { owner.name = value; } }
-		public string tag { get { return owner.tag; } set { owner.tag = value; } }
 		public Renderer renderer { get { return owner.renderer; } }
 		public GUIText guiText { get { return owner.guiText; } }
 		public ParticleSystem particleSystem { get { return owner.GetComponent<ParticleSystem>(); } }
