@@ -134,9 +134,9 @@ public class GameFailGUIItemsManager : GUIItemsManager {
 	}
 	void OnGUI()
 	{
-		// OnGUI can run several times per frame, and GetKey stays true while the key is held, so
-		// this can fire repeatedly.
-		if(Input.GetKey(KeyCode.R)) 
+		// As with the buttons, the key counts only once the screen has settled, and only in the
+		// frame it goes down, not for as long as it is held.
+		if(meState == eGUI_ITEMS_MANAGER_STATE.Settled && Input.GetKeyDown(KeyCode.R)) 
 		{
 			ReplayButtonEvent();
 		}

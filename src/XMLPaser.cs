@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Globalization;
 
 public class UnBMXmlParser : MonoBehaviour
 {
@@ -112,37 +113,38 @@ public class UnBMXmlParser : MonoBehaviour
 							{
 								
 								// Fields are read by position, so attributes must appear in
-								// exactly this order, 26 or more of them. A TryParse failure
-								// leaves the field at default, 0 or false.
+								// exactly this order, 26 or more of them. Decimals are read with a
+								// dot whatever the device's locale. A TryParse failure leaves the
+								// field at default, 0 or false.
 								if(mRowCount == row)
 								{
 									int.TryParse(valueList[0].ToString(), out retObject.a);
 									int.TryParse(valueList[1].ToString(), out retObject.b);
 									bool.TryParse(valueList[2].ToString(), out retObject.Rotation.isFSmode);
-									float.TryParse(valueList[3].ToString(), out retObject.Rotation.speedSlow);
-									float.TryParse(valueList[4].ToString(), out retObject.Rotation.speedFast);
-									float.TryParse(valueList[5].ToString(), out retObject.Rotation.slowAt);
-									float.TryParse(valueList[6].ToString(), out retObject.Rotation.fastAt);
+									float.TryParse(valueList[3].ToString(), NumberStyles.Float, CultureInfo.InvariantCulture, out retObject.Rotation.speedSlow);
+									float.TryParse(valueList[4].ToString(), NumberStyles.Float, CultureInfo.InvariantCulture, out retObject.Rotation.speedFast);
+									float.TryParse(valueList[5].ToString(), NumberStyles.Float, CultureInfo.InvariantCulture, out retObject.Rotation.slowAt);
+									float.TryParse(valueList[6].ToString(), NumberStyles.Float, CultureInfo.InvariantCulture, out retObject.Rotation.fastAt);
 									bool.TryParse(valueList[7].ToString(), out retObject.Rotation.isPENDmode);
-									float.TryParse(valueList[8].ToString(), out retObject.Rotation.leftAt);
-									float.TryParse(valueList[9].ToString(), out retObject.Rotation.riteAt);
+									float.TryParse(valueList[8].ToString(), NumberStyles.Float, CultureInfo.InvariantCulture, out retObject.Rotation.leftAt);
+									float.TryParse(valueList[9].ToString(), NumberStyles.Float, CultureInfo.InvariantCulture, out retObject.Rotation.riteAt);
 									bool isclock;
 									bool.TryParse(valueList[10].ToString(), out retObject.Timermode);
-									float.TryParse(valueList[11].ToString(), out retObject.TimeToFinish);
+									float.TryParse(valueList[11].ToString(), NumberStyles.Float, CultureInfo.InvariantCulture, out retObject.TimeToFinish);
 									bool.TryParse(valueList[12].ToString(), out retObject.AutoFiremode);
-									float.TryParse(valueList[13].ToString(), out retObject.AutoFireInterval);
-									float.TryParse(valueList[14].ToString(), out retObject.Dartspeed);
+									float.TryParse(valueList[13].ToString(), NumberStyles.Float, CultureInfo.InvariantCulture, out retObject.AutoFireInterval);
+									float.TryParse(valueList[14].ToString(), NumberStyles.Float, CultureInfo.InvariantCulture, out retObject.Dartspeed);
 									bool.TryParse(valueList[15].ToString(), out isclock);
 									retObject.Rotation.mode = (isclock==true) ? ROTMODE.CLOCK : ROTMODE.ANTI; 
-									float.TryParse(valueList[16].ToString(), out retObject.Rotation.speed);
+									float.TryParse(valueList[16].ToString(), NumberStyles.Float, CultureInfo.InvariantCulture, out retObject.Rotation.speed);
 									bool pend; float startAngle; float endAngle;
 									bool.TryParse(valueList[17].ToString(), out pend);
 									// Both angle pairs are parsed into locals and thrown away;
 									// Rotation.startAngle and endAngle keep their defaults.
-									float.TryParse(valueList[18].ToString(), out startAngle);
-									float.TryParse(valueList[19].ToString(), out endAngle);
-									float.TryParse(valueList[20].ToString(), out startAngle);
-									float.TryParse(valueList[21].ToString(), out endAngle);
+									float.TryParse(valueList[18].ToString(), NumberStyles.Float, CultureInfo.InvariantCulture, out startAngle);
+									float.TryParse(valueList[19].ToString(), NumberStyles.Float, CultureInfo.InvariantCulture, out endAngle);
+									float.TryParse(valueList[20].ToString(), NumberStyles.Float, CultureInfo.InvariantCulture, out startAngle);
+									float.TryParse(valueList[21].ToString(), NumberStyles.Float, CultureInfo.InvariantCulture, out endAngle);
 									bool.TryParse(valueList[22].ToString(), out retObject.Rotation.isFlickermode);
 									bool.TryParse(valueList[23].ToString(), out retObject.Rotation.isFastonFiremode);
 									bool.TryParse(valueList[24].ToString(), out retObject.Mirrormode);

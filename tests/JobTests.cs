@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -175,9 +176,12 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void A_level_is_read_from_its_row_and_scaled()
+	public void A_level_is_read_from_its_row_and_scaled_in_a_comma_locale_too()
 	{
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
 		PlayLevel(10);
+		CultureInfo.CurrentCulture = culture;
 		levelParam level = LevelManager.Instance.parameters;
 		Assert.Equal(4, level.a);
 		Assert.Equal(6, level.b);
