@@ -7,7 +7,7 @@ using UnityEngine;
 public class GlobeHandler : MonoBehaviour
 {
 	public clsRotation myparam = new clsRotation();
-	private EventManager sGameManager;
+	private EventManager sEventManager;
 	private Vector3 mvRotateAroundAxis = new Vector3(0.0f, 1.0f, 0.0f);
 	private Transform mTransform;
 	private float dt;	// delta per fram
@@ -25,7 +25,7 @@ public class GlobeHandler : MonoBehaviour
 
 	void Start()
 	{
-		sGameManager = EventManager.Instance;
+		sEventManager = EventManager.Instance;
 		mTransform = (Transform)this.transform;
 	}
 
@@ -45,7 +45,7 @@ public class GlobeHandler : MonoBehaviour
 	void Update()
 	{
 		// Every other state, including PAUSED and SETTINGS, freezes rotation and flicker.
-		if(sGameManager.gamestate != GameState.GAME && sGameManager.gamestate != GameState.WIN && sGameManager.gamestate != GameState.FAIL)
+		if(sEventManager.gamestate != GameState.GAME && sEventManager.gamestate != GameState.WIN && sEventManager.gamestate != GameState.FAIL)
 			return;
 
 		dt = Time.deltaTime;	// Frame update delta time
@@ -72,7 +72,7 @@ public class GlobeHandler : MonoBehaviour
 				// forces the object visible again.
 				tmrFlicker = 1.0f;
 
-				if(sGameManager.gamestate == GameState.GAME)
+				if(sEventManager.gamestate == GameState.GAME)
 				{
 					if(gameObject.name != "Dummy")
 					{
