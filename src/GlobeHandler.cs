@@ -26,7 +26,7 @@ public class GlobeHandler : MonoBehaviour
 	void Start()
 	{
 		sEventManager = EventManager.Instance;
-		mTransform = (Transform)this.transform;
+		mTransform = this.transform;
 	}
 
 	public void copyRotationParams(clsRotation argObj)
@@ -95,7 +95,7 @@ public class GlobeHandler : MonoBehaviour
 		// Pendulum mode
 		if(myparam.isPENDmode)
 		{
-			nowspeed = (float)myparam.speed;
+			nowspeed = myparam.speed;
 			if(myparam.mode == ROTMODE.CLOCK)
 			{
 				if(nowAngle.y >= myparam.riteAt)
@@ -118,18 +118,18 @@ public class GlobeHandler : MonoBehaviour
 			// This block runs after the pendulum block, so fast/slow speed overrides the
 			// pendulum's speed. Between slowAt and fastAt the speed is speedSlow; elsewhere it is
 			// speedFast.
-			nowspeed = (float)myparam.speedFast;
+			nowspeed = myparam.speedFast;
 
 			if(nowAngle.y >= myparam.slowAt && nowAngle.y <= myparam.fastAt)
 			{
-				nowspeed = (float)myparam.speedSlow;
+				nowspeed = myparam.speedSlow;
 			}
 		}
 		else if (myparam.isFastonFiremode == false)
 		{
 			// In fire-speed mode nowspeed is not reset each frame, so the speed chosen on the last
 			// click carries over.
-			nowspeed = (float)myparam.speed;
+			nowspeed = myparam.speed;
 		}
 
 		if (Input.GetMouseButtonDown(0))
@@ -149,13 +149,13 @@ public class GlobeHandler : MonoBehaviour
 			if (myparam.isFastonFiremode == true) {
 				// Each click flips between the two speeds. Any value below speedFast, including
 				// the starting speed, jumps to fast.
-				if (nowspeed < (float)myparam.speedFast)
+				if (nowspeed < myparam.speedFast)
 				{
-					nowspeed = (float)myparam.speedFast;
+					nowspeed = myparam.speedFast;
 				}
 				else
 				{
-					nowspeed = (float)myparam.speedSlow;
+					nowspeed = myparam.speedSlow;
 				}
 			}
 
@@ -176,7 +176,7 @@ public class GlobeHandler : MonoBehaviour
 			allMeshes = SwordManager.Instance.Dummy.GetComponentsInChildren<MeshRenderer>();
 		
 			foreach (Renderer item in allMeshes) {
-				if (item.gameObject != (GameObject)this.transform.gameObject) {
+				if (item.gameObject != this.transform.gameObject) {
 					item.enabled = isRenderEnabled;
 				}
 

@@ -239,7 +239,7 @@ public class SwordManager : MonoBehaviour
 			Sindex = 0;
 		}
 		
-		GameObject obj = arrSpark[(int)Sindex];
+		GameObject obj = arrSpark[Sindex];
 		obj.transform.position = pos;
 		obj.SetActive(true);
 		obj.SendMessage("setEnable", true);
