@@ -209,12 +209,11 @@ public class GlobeHandler : MonoBehaviour
 
 
 	/// <summary>
-	/// Returns signed degrees per second, negative for ANTI. The starting value of 1 is always
-	/// overwritten.
+	/// Returns signed degrees per second, negative for ANTI.
 	/// </summary>
 	public float getRotation()
 	{
-		float sDelta = 1;
+		float sDelta;
 		if (myparam.mode == ROTMODE.ANTI)
 		{
 			sDelta = -nowspeed;

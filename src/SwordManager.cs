@@ -212,7 +212,6 @@ public class SwordManager : MonoBehaviour
 				VDummya.z = (startangle)/90.0f;
 			}
 			
-			Cpoint = Vzero;
 			Cpoint = VDummya * placementOffset;
 			
 			arrSword[index].name = "Spoke";
@@ -252,10 +251,8 @@ public class SwordManager : MonoBehaviour
 	/// </summary>
 	public Vector3 getPosforAngle(float ang)
 	{
-		float startangle;
+		float startangle = ang;
 		Vector3 pos = Vzero;
-		startangle = ang;
-		pos = Vzero;
 		if( startangle <= 90)
 		{
 			pos.x = (startangle)/90.0f;
@@ -280,8 +277,6 @@ public class SwordManager : MonoBehaviour
 			pos.z = (startangle)/90.0f;
 			
 		}
-		Vector3 retPos = Vzero;
-		retPos = pos * placementOffset;
-		return retPos;
+		return pos * placementOffset;
 	}
 }
