@@ -115,22 +115,22 @@ public class LevelManager : MonoBehaviour
 		parameters.Rotation.setRotation(0, 360);
 
 		// Scaled after loading, e.g. an interval of 0.5 becomes 50 and a speed of 2 becomes 120.
-		float _timectrlUp = 100f;		
-		parameters.AutoFireInterval *= _timectrlUp;
-		parameters.TimeToFinish *= _timectrlUp;
+		float _scaleUp = 100f;		
+		parameters.AutoFireInterval *= _scaleUp;
+		parameters.TimeToFinish *= _scaleUp;
 
-		_timectrlUp = 180f;
+		_scaleUp = 180f;
 
-		parameters.Rotation.slowAt *= _timectrlUp;
-		parameters.Rotation.fastAt *= _timectrlUp;
-		parameters.Rotation.leftAt *= _timectrlUp;
-		parameters.Rotation.riteAt *= _timectrlUp;
+		parameters.Rotation.slowAt *= _scaleUp;
+		parameters.Rotation.fastAt *= _scaleUp;
+		parameters.Rotation.leftAt *= _scaleUp;
+		parameters.Rotation.riteAt *= _scaleUp;
 
-		_timectrlUp = 60f;
-		parameters.Dartspeed *= _timectrlUp;
-		parameters.Rotation.speed *= _timectrlUp;
-		parameters.Rotation.speedFast *= _timectrlUp;
-		parameters.Rotation.speedSlow *= _timectrlUp;
+		_scaleUp = 60f;
+		parameters.Dartspeed *= _scaleUp;
+		parameters.Rotation.speed *= _scaleUp;
+		parameters.Rotation.speedFast *= _scaleUp;
+		parameters.Rotation.speedSlow *= _scaleUp;
 		parameters.level = level;
 	}
 }
