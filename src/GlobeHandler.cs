@@ -192,12 +192,12 @@ public class GlobeHandler : MonoBehaviour
 
 					continue;
 				}
-				GameObject trans = item.gameObject;
+				GameObject obj = item.gameObject;
 				if (item.name == "Spoke") {
-					if (trans.tag == "Sword") {
-						trans.GetComponent<Prick>().setGlow();
+					if (obj.tag == "Sword") {
+						obj.GetComponent<Prick>().setGlow();
 					} else {
-						trans.GetComponent<Prick>().setSword();
+						obj.GetComponent<Prick>().setSword();
 					}
 				}
 			}
